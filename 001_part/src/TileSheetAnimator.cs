@@ -3,6 +3,16 @@ using UnityEngine;
 
 [Serializable()]
 public partial class TileSheetAnimator : MonoBehaviour {
+	public int x;
+	public int y;
+	public float tickrate;
+	public float speed;
+	public bool randomFrame;
+	public int maxFrames;
+	private int frame_x;
+	private int frame_y;
+	private int frame;
+	private float delay;
 	public TileSheetAnimator() {
 		x = 1;
 		y = 1;
@@ -11,10 +21,8 @@ public partial class TileSheetAnimator : MonoBehaviour {
 	}
 	public virtual void Start() {
 		if (randomFrame) {
-			// Random.Range with float bounds includes the maximum, so the cast can yield x (or y)
-			// itself, one past the last cell.
-			frame_x = (int)UnityEngine.Random.Range((float)(0), x);
-			frame_y = (int)UnityEngine.Random.Range((float)(0), y);
+			frame_x = UnityEngine.Random.Range(0, x);
+			frame_y = UnityEngine.Random.Range(0, y);
 			frame = frame_x + (1 * frame_y) + 1;
 		}
 	}

@@ -22,9 +22,9 @@ public class CameraShake : MonoBehaviour {
 			// PerlinNoise is about 0..1 and is mapped to roughly -1..1 on each axis, sampled along
 			// different axes so x and y differ.
 			var t = new Vector3 (Mathf.PerlinNoise (Time.time * speed, 0) * 2 - 1, Mathf.PerlinNoise (0, Time.time * speed) * 2 - 1, 0);
-			// The curve input goes from 1 at the start to 0 at the end, so with the default curve
-			// the shake fades out.
-			transform.localPosition = startPosition + amplitude * t * roloff.Evaluate ((endTs - Time.time) / dt);
+			// The curve input is the elapsed fraction, 0 at the start to 1 at the end, so with the
+			// default curve the shake fades out.
+			transform.localPosition = startPosition + amplitude * t * roloff.Evaluate (1 - (endTs - Time.time) / dt);
 			if (endTs - Time.time < 0f) {
 				working = false;
 				transform.localPosition = startPosition;

@@ -17,8 +17,8 @@ public class MainMenuControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Every call, whether showing or hiding, clears recording and custom on LevelControl when one
-    /// exists.
+    /// Showing the menu clears recording and custom on LevelControl when one exists; hiding it
+    /// keeps them.
     /// </summary>
     public void render(bool ans)
     {
@@ -26,7 +26,7 @@ public class MainMenuControl : MonoBehaviour
         {
             child.gameObject.SetActive(ans);
         }
-        if (LevelControl.levelControl)
+        if (ans && LevelControl.levelControl)
         {
             LevelControl.levelControl.recording = false;
             LevelControl.levelControl.custom = false;

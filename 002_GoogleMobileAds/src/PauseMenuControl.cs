@@ -73,14 +73,13 @@ public class PauseMenuControl : MonoBehaviour {
 
     public void restart () {
         PauseMenuControl.pauseMenuControl.render(false);
-        // Custom is checked first here, unlike pause and close, so a session with both flags set
-        // restarts through GameControl.
-        if(LevelControl.levelControl.custom){
-            GameControl.gameControl.startGame();
-        } else if(LevelControl.levelControl.recording){
+        // Recording is checked first, as in pause and close.
+        if(LevelControl.levelControl.recording){
             RecordGameControl.recordGameControl.restart();
             RecordGameControl.recordGameControl.render(true);
             UIDJBoardControl.uIDJBoardControl.render(true);
+        } else if(LevelControl.levelControl.custom){
+            GameControl.gameControl.startGame();
         } else {
             GameControl.gameControl.startGame();
         }

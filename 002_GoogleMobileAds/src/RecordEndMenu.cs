@@ -56,11 +56,11 @@ public class RecordEndMenu : MonoBehaviour {
     }
 
     /// <summary>
-    /// An empty name is refused; any other name is saved through Init.
+    /// An empty name is refused; any other name is saved through __Init__.
     /// </summary>
     public void save () {
         if(customSongName.text.Length > 0){
-            Init.init.saveCustomSong(customSongName.text, LevelControl.levelControl.level.song.name, RecordGameControl.recordGameControl.button, RecordGameControl.recordGameControl.noteTimes);
+            __Init__.init.saveCustomSong(customSongName.text, LevelControl.levelControl.level.song.name, RecordGameControl.recordGameControl.button, RecordGameControl.recordGameControl.noteTimes);
             // Removes any PlayerPrefs entry that uses the same name as the saved song.
             if(PlayerPrefs.HasKey(customSongName.text)){
                 PlayerPrefs.DeleteKey(customSongName.text);

@@ -7,11 +7,11 @@ public class RotateObject : MonoBehaviour {
     public bool super;
     private float newSpeed;
     void LateUpdate () {
-        // At multiplier 4, super objects move toward four times speed, but the next lerp pulls
-        // them back, so the pull toward speed always wins.
+        // At multiplier 4, super objects ease toward four times speed; otherwise everything eases
+        // back toward speed.
         if (ComboBarControl.comboBarControl.multiplier == 4 && super) {
             newSpeed = Mathf.Lerp(newSpeed, speed * 4f, Time.deltaTime*10f);
-        }
+        } else
         newSpeed = Mathf.Lerp(newSpeed, speed, Time.deltaTime*10f);
         if(timeScaled){
             transform.Rotate(direction*Time.deltaTime*newSpeed);

@@ -1,0 +1,21 @@
+using System;
+using System.Linq;
+
+/// <summary>
+/// dotnet run --project example [-- SCENE] [--bot] [--test]: starts the game, then reads one
+/// command a line and prints the screen after each.
+/// </summary>
+public static class Program
+{
+    public static void Main(string[] args)
+    {
+        string scene = args.FirstOrDefault(a => !a.StartsWith("--")) ?? "Load Screen";
+        Console.Write(Game.Launch(scene, args.Contains("--bot"), args.Contains("--test")));
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
+        {
+            Console.WriteLine("-- " + line.Trim());
+            Console.Write(Game.Run(line));
+        }
+    }
+}

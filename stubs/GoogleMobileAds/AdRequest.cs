@@ -1,0 +1,27 @@
+// Plain stand-in for the Google Mobile Ads SDK's request and size types: plain values, since no
+// ad service can be reached here.
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class AdSize
+    {
+        public int Width;
+        public int Height;
+
+        public AdSize(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+    }
+}
