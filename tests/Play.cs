@@ -40,16 +40,18 @@ public static class Player
     }
 
     /// <summary>
-    /// Runs the frames for that long and gives the text of every notification spawned meanwhile.
+    /// Runs the frames for that long and gives the text of every notification that appears meanwhile.
     /// </summary>
     public static List<string> Notices(float seconds)
     {
-        List<GameObject> seen = new List<GameObject>();
+        List<GameObject> seen = Host.Objects.Where(o => o.name == "Notification(Clone)").ToList();
+        int before = seen.Count;
         for (int frame = 0; frame < seconds * 60; frame++)
         {
             Host.Step();
             seen.AddRange(Host.Objects.Where(o => o.name == "Notification(Clone)" && !seen.Contains(o)));
         }
+        seen.RemoveRange(0, before);
         return seen.Select(o => o.GetComponent<Text>().text).ToList();
     }
 
