@@ -285,7 +285,9 @@ public static class Scenes
         // Main menu.
         MainMenuControl main = Ui("Main Menu", null).AddComponent<MainMenuControl>();
         Txt("Title", main.transform, "DANCE");
-        Btn("Start", main.transform, 0, 100, true, () => main.start());
+        ButtonControl start = Btn("Start", main.transform, 0, 100, true, () => main.start()).GetComponent<ButtonControl>();
+        start.prefab = Raw("Confetti", prefabs).transform;
+        start.transition = true;
         Btn("Choreograph", main.transform, 0, 0, true, () => main.choreograph());
         FacebookButton facebook = Btn("Facebook", main.transform, -300, -300, true).gameObject.AddComponent<FacebookButton>();
         facebook.GetComponent<Button>().onClick.AddListener(facebook.openFacebook);

@@ -40,7 +40,7 @@ public class StageTests
         UnityEngine.EventSystems.ExecuteEvents.Execute<UnityEngine.EventSystems.IPointerClickHandler>(start, new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.pointerClickHandler);
         Host.Step();
         Assert.Contains(PlaySFX.playSFX.audioSources.Cast<AudioSource>(), s => s.clip.name == "Click" && s.isPlaying);
-        Assert.Equal("Sparkle(Clone)", start.transform.GetChild(0).name);
+        Assert.Equal("Confetti(Clone)", start.transform.GetChild(0).name);
         Assert.Equal("Transition 2", GameControl.gameControl.transitionAnim.animationName);
         Assert.False(GameControl.gameControl.transitionAnim.animationDone);
         Assert.Equal("Click", wrapper.playing);
