@@ -12,13 +12,21 @@ public class RoutineTests
     }
 
     /// <summary>
-    /// Buys the first song, records pads 1 and 4 on it and saves the routine under that name.
+    /// Buys the first song for routines and sets the moves of a recording on it.
     /// </summary>
-    static string Record(string name)
+    static void BeginRecording()
     {
         GiveStars(4);
         Player.Do("click Choreograph", "click Create", "click Buy 1", "click OK", "click Record 1");
         Player.FillSlots();
+    }
+
+    /// <summary>
+    /// Records pads 1 and 4 on the first song and saves the routine under that name.
+    /// </summary>
+    static string Record(string name)
+    {
+        BeginRecording();
         Player.Do("click Go", "wait 4", "tap 1", "wait 1", "tap 4", "wait 1", "click Finish");
         return Player.Do("type Name " + name, "click Save");
     }
@@ -45,9 +53,7 @@ public class RoutineTests
     public void RecordingARoutineSavesItUnderANameAndListsIt()
     {
         Player.Start();
-        GiveStars(4);
-        Player.Do("click Choreograph", "click Create", "click Buy 1", "click OK", "click Record 1");
-        Player.FillSlots();
+        BeginRecording();
         Assert.Contains("Countdown: 3", Player.Do("click Go"));
         Player.Do("wait 4", "tap 1", "wait 1", "tap 4", "wait 1");
         Assert.Equal(2, Player.Count<PreviewNoteControl>());
@@ -68,9 +74,7 @@ public class RoutineTests
     public void RecordEndMenuRestartsGoesHomeAndBackToTheSongs()
     {
         Player.Start();
-        GiveStars(4);
-        Player.Do("click Choreograph", "click Create", "click Buy 1", "click OK", "click Record 1");
-        Player.FillSlots();
+        BeginRecording();
         Player.Do("click Go", "wait 4", "click Finish");
         Assert.Contains("Countdown: 3", Player.Do("click Restart"));
         Assert.Empty(RecordGameControl.recordGameControl.data);
@@ -84,9 +88,7 @@ public class RoutineTests
     public void RestartFromThePauseMenuDuringARecordingRestartsTheRecording()
     {
         Player.Start();
-        GiveStars(4);
-        Player.Do("click Choreograph", "click Create", "click Buy 1", "click OK", "click Record 1");
-        Player.FillSlots();
+        BeginRecording();
         Player.Do("click Go", "wait 4", "tap 2");
         Assert.Single(RecordGameControl.recordGameControl.data);
         Player.Do("click Pause");
