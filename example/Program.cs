@@ -15,7 +15,16 @@ public static class Program
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
             Console.WriteLine("-- " + line.Trim());
-            Console.Write(Game.Run(line));
+            try
+            {
+                Console.Write(Game.Run(line));
+            }
+            catch (Exception e)
+            {
+                // As the engine's console would, the player sees the script's error and plays on.
+                Console.WriteLine(e.GetType().Name + ": " + e.Message);
+                Console.Write(Game.Screen());
+            }
         }
     }
 }
