@@ -12,8 +12,6 @@ namespace UnityEngine.Events
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
 
-        public void RemoveAllListeners() => calls.Clear();
-
         // For Instantiate: a new event of the same type with each listener passed through remap.
         internal UnityEventBase CopyWith(Func<Delegate, Delegate> remap)
         {
@@ -26,7 +24,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
 
         public void Invoke()
         {
@@ -37,7 +34,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 
         public void Invoke(T0 arg0)
         {

@@ -372,7 +372,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Loop.Dt;
         public static float unscaledDeltaTime => Loop.Dt;
-        public static float fixedDeltaTime => Loop.Dt;
         // Sum of the frames run so far.
         public static float time => Loop.time;
     }
