@@ -205,7 +205,8 @@ public static class Game
 
     /// <summary>
     /// What is on screen: texts, clickable names in brackets, input fields, GUI labels, the music,
-    /// the board and the dancers where they are shown, and what the game printed.
+    /// the board with its tray, the chosen dancer and the dancers where they are shown, and what the
+    /// game printed.
     /// </summary>
     public static string Screen()
     {
@@ -240,7 +241,14 @@ public static class Game
         SelectDanceMoves moves = SelectDanceMoves.selectDanceMoves;
         if (moves && moves.rendered)
         {
-            screen.AppendLine("Slots: " + string.Join(", ", moves.slots.Select(s => s.name + " " + (s.childCount > 0 ? s.GetChild(0).name + " (" + s.GetChild(0).GetComponent<RawImage>().texture.name + ")" : "empty"))));
+            screen.AppendLine("Slots: " + string.Join(", ", moves.slots.Select(s => s.name + " " + (s.childCount > 0 ? Token(s.GetChild(0)) : "empty"))));
+            Transform tray = moves.transform.Cast<Transform>().First(t => t.name == "Tray");
+            screen.AppendLine("Tray: " + string.Join(", ", tray.Cast<Transform>().Where(cell => cell.childCount > 0).Select(cell => Token(cell.GetChild(0)))));
+        }
+        CharacterSelectControl dancers = CharacterSelectControl.characterSelectControl;
+        if (dancers && dancers.transform.GetChild(0).gameObject.activeSelf && dancers.playerSlot.childCount > 0)
+        {
+            screen.AppendLine("Dancer: " + dancers.playerSlot.GetChild(0).name.Replace("(Clone)", string.Empty));
         }
         List<string> notes = Host.Objects.Select(o => o.GetComponent<NoteControl>()).Where(n => n && n.gameObject.activeInHierarchy && n.tab).Select(n => n.tab.name + " " + n.distance.ToString("F2", CultureInfo.InvariantCulture)).ToList();
         if (notes.Count > 0)
@@ -277,5 +285,11 @@ public static class Game
         }
         Host.Log.Clear();
         return screen.ToString();
+    }
+
+    // A move token as the board lines show it: its name and its texture.
+    static string Token(Transform token)
+    {
+        return token.name + " (" + token.GetComponent<RawImage>().texture.name + ")";
     }
 }

@@ -88,7 +88,7 @@ public class PlayTests
         Player.Start();
         Assert.Contains("[Easy] [Medium] [Hard] [Back]", Player.Do("click Start", "click Medium"));
         Assert.Equal(1, GameControl.gameControl.difficulty);
-        Player.Do("click Left");
+        Assert.Contains("Dancer: Dancer B", Player.Do("click Left"));
         Assert.Equal(1, GameControl.gameControl.currentCharacter);
         Assert.Equal("Dancer B(Clone)", PlayerControl.playerControl.animationControl.name);
         Player.Do("click Right");
@@ -115,6 +115,7 @@ public class PlayTests
         Assert.Equal("Move 1", GameControl.gameControl.moveIcons[0].name);
         string swapped = Player.Do("drag Move5 Pink 1");
         Assert.Contains("Pink Move5 (Pink Token)", swapped);
+        Assert.Contains("Tray: Move4 (Token), Move1 (Token), Move8 (Token)", swapped);
         Assert.Equal("Token", Player.Named("Move1").GetComponent<RawImage>().texture.name);
         Assert.Equal(5, GameControl.gameControl.Tab1);
         Assert.DoesNotContain("[Go]", swapped);
