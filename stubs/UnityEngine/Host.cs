@@ -2,6 +2,8 @@
 // host and the tests use to register scenes, run frames, feed input and read what the game shows.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine
@@ -55,6 +57,28 @@ namespace UnityEngine
             Labels.Clear();
             Screen.width = 1920;
             Screen.height = 1080;
+        }
+
+        // Replaces the PlayerPrefs with those saved in the file, each of its type; a missing file
+        // gives empty prefs.
+        public static void LoadPrefs(string path)
+        {
+            PlayerPrefs.DeleteAll();
+            if (!File.Exists(path)) return;
+            var saved = JsonSerializer.Deserialize<Dictionary<string, Dictionary<string, JsonElement>>>(File.ReadAllText(path));
+            foreach (var pair in saved["int"]) PlayerPrefs.SetInt(pair.Key, pair.Value.GetInt32());
+            foreach (var pair in saved["float"]) PlayerPrefs.SetFloat(pair.Key, pair.Value.GetSingle());
+            foreach (var pair in saved["string"]) PlayerPrefs.SetString(pair.Key, pair.Value.GetString());
+        }
+
+        // Writes every PlayerPrefs value to the file as JSON, grouped by type, creating its folder.
+        public static void SavePrefs(string path)
+        {
+            var saved = new Dictionary<string, Dictionary<string, object>> { ["int"] = new(), ["float"] = new(), ["string"] = new() };
+            foreach (var pair in PlayerPrefs.values)
+                saved[pair.Value is int ? "int" : pair.Value is float ? "float" : "string"][pair.Key] = pair.Value;
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            File.WriteAllText(path, JsonSerializer.Serialize(saved));
         }
 
         // GUI.Button with this text returns true in the next frame.

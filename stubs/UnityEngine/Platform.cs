@@ -1,5 +1,5 @@
 // Plain stand-in for the Unity engine (not Unity's code), written from the calls the game scripts
-// make. Debug log, PlayerPrefs (in memory), SystemInfo and Screen.
+// make. Debug log, PlayerPrefs (in memory; the host may load and save them), SystemInfo and Screen.
 using System;
 using System.Collections.Generic;
 
@@ -10,11 +10,12 @@ namespace UnityEngine
         public static void Log(object message) => Host.Log.Add(message is null ? "Null" : message.ToString());
     }
 
-    // Kept in memory only; a key holds one value of one type. A missing key (or one of another type)
+    // Kept in memory; Host.LoadPrefs and Host.SavePrefs read and write them. A key holds one value
+    // of one type. A missing key (or one of another type)
     // reads as 0, 0f or "".
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key) => values.TryGetValue(key, out var v) && v is int i ? i : 0;
         public static float GetFloat(string key) => values.TryGetValue(key, out var v) && v is float f ? f : 0f;
