@@ -11,8 +11,7 @@ namespace UnityEngine
     }
 
     // Kept in memory; Host.LoadPrefs and Host.SavePrefs read and write them. A key holds one value
-    // of one type. A missing key (or one of another type)
-    // reads as 0, 0f or "".
+    // of one type. A missing key (or one of another type) reads as 0, 0f or "".
     public static class PlayerPrefs
     {
         internal static readonly Dictionary<string, object> values = new Dictionary<string, object>();
