@@ -75,6 +75,7 @@ public class SaveDataTests
         string songs = Player.Start(test: true) + Player.Do("click Start", "click Hard", "click Select");
         Assert.Equal(2, PlayerPrefs.GetInt("currentProgress-2"));
         Assert.Equal(3, songs.Split("[Play]").Length - 1);
+        Assert.Empty(EVDARIA.pickle.loads(PlayerPrefs.GetString("customSongs")));
     }
 }
 

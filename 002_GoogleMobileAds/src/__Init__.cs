@@ -81,6 +81,8 @@ public class __Init__ : MonoBehaviour
         PlayerPrefs.SetInt("currentProgress-0", levels.Length - 1);
         PlayerPrefs.SetInt("currentProgress-1", levels.Length - 1);
         PlayerPrefs.SetInt("currentProgress-2", levels.Length - 1);
+
+        PlayerPrefs.SetString("customSongs", EVDARIA.pickle.dumps(new Hashtable()));
     }
 
     /// <summary>
