@@ -114,6 +114,9 @@ public class RoutineTests
         Assert.Contains(LightControl.lightControl.targetColor, new[] { Color.magenta, Color.yellow, Color.cyan, Color.red });
         Assert.Contains("Title: Watching routine", Player.Do("click Pause", "click Resume"));
         Assert.Contains("Title: Mine", Player.Do("wait 20"));
+        Player.Named("song1").GetComponent<Level>().song = Build.Clip("song1", 45f);
+        Player.Do("click Back", "click Choreograph", "click Play", "click Go");
+        Assert.Contains("Title: Mine", Player.Do("wait 44"));
     }
 
     [Fact]

@@ -74,6 +74,27 @@ public class StageTests
     }
 
     [Fact]
+    public void ACameraPathNotPlayedOnStartWaitsAndPlaysFasterAtAHigherSpeed()
+    {
+        Player.Start();
+        Camera3DPath source = Player.Named("Motion Camera").GetComponent<Camera3DPath>();
+        GameObject camera = Build.Obj("Path Camera", null);
+        Camera3DPath path = camera.AddComponent<Camera3DPath>();
+        path.rot1 = source.rot1;
+        path.rot2 = source.rot2;
+        path.pos = source.pos;
+        path.time = source.time;
+        CameraAnimation animation = camera.AddComponent<CameraAnimation>();
+        animation.playback_speed = 2f;
+        Player.Do("wait 1");
+        Transform rig = camera.transform.root;
+        Assert.Equal(Vector3.zero, rig.position);
+        animation.play(0);
+        Player.Do("wait 0.75");
+        Assert.InRange(rig.position.x, 0.5f, 1.5f);
+    }
+
+    [Fact]
     public void LevelRecorderWritesTheChartFromTheKeys()
     {
         Player.Start("Level Recorder");
@@ -93,6 +114,7 @@ public class StageTests
     public void CameraRecorderRecordsPadMovesAndSavesThePath()
     {
         Player.Start("Camera Recorder");
+        Assert.DoesNotContain("> Playback", Player.Do("button START"));
         Assert.Contains("> Start Recording", Player.Do("button A"));
         Player.Do("axis Left Joystick X 1", "wait 1", "axis Left Joystick X 0");
         Assert.Contains("> Stop", Player.Do("button A"));

@@ -23,7 +23,7 @@ public partial class TileSheetAnimator : MonoBehaviour {
 		if (randomFrame) {
 			frame_x = UnityEngine.Random.Range(0, x);
 			frame_y = UnityEngine.Random.Range(0, y);
-			frame = frame_x + (1 * frame_y) + 1;
+			frame = frame_x + (x * frame_y) + 1;
 		}
 	}
 	public virtual void Update() {

@@ -33,6 +33,8 @@ public class CameraAnimation : MonoBehaviour {
         if (playOnStart) {
             play (0);
             if(!loop) { }
+        } else {
+            enabled = false;
         }
     }
     void createParents () {
@@ -61,6 +63,7 @@ public class CameraAnimation : MonoBehaviour {
         }
     }
     public void play (int ID) {
+        enabled = true;
         deltaTime = Time.time;
         // recording only holds the keyframe count, used to find the end of the path.
         recording = new ArrayList ();
@@ -84,7 +87,7 @@ public class CameraAnimation : MonoBehaviour {
                 targetRot1 = newRot1;
                 targetRot2 = newRot2;
                 targetPosition = newPos;
-                overallOffset = c3dp.time [frame];
+                overallOffset = c3dp.time [frame] / playback_speed;
                 previousTargetRot1 = targetRot1;
                 previousTargetRot2 = targetRot2;
                 previousTargetPosition = targetPosition;
@@ -96,14 +99,14 @@ public class CameraAnimation : MonoBehaviour {
                 targetRot1 = newRot1;
                 targetRot2 = newRot2;
                 targetPosition = newPos;
-                overallOffset = c3dp.time [frame];
+                overallOffset = c3dp.time [frame] / playback_speed;
                 newRot1 = c3dp.rot1 [frame - 1];
                 newRot2 = c3dp.rot2 [frame - 1];
                 newPos = c3dp.pos [frame - 1];
                 previousTargetRot1 = newRot1;
                 previousTargetRot2 = newRot2;
                 previousTargetPosition = newPos;
-                previousTime = c3dp.time [frame - 1];
+                previousTime = c3dp.time [frame - 1] / playback_speed;
             } else {
                 print ("Done Playback");
                 stop ();
@@ -115,9 +118,9 @@ public class CameraAnimation : MonoBehaviour {
         // Fraction between the two keys. Example: keys at 1.0 s and 1.5 s at 1.2 s elapsed give f
         // = 0.4. Lerp clamps it to 0..1, and keys with equal times divide by zero.
         f = (Time.time - deltaTime - previousTime) / (overallOffset - previousTime);
-        transform.parent.parent.rotation = Quaternion.Lerp (previousTargetRot1, targetRot1, f / playback_speed);
-        transform.parent.rotation = Quaternion.Lerp (previousTargetRot2, targetRot2, f / playback_speed);
-        transform.parent.parent.position = Vector3.Lerp (previousTargetPosition, targetPosition, f / playback_speed);
+        transform.parent.parent.rotation = Quaternion.Lerp (previousTargetRot1, targetRot1, f);
+        transform.parent.rotation = Quaternion.Lerp (previousTargetRot2, targetRot2, f);
+        transform.parent.parent.position = Vector3.Lerp (previousTargetPosition, targetPosition, f);
     }
     public void stop () {
         frame = -1;

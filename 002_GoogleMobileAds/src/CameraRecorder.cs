@@ -243,7 +243,7 @@ public class CameraRecorder : MonoBehaviour {
 			//Continue Recording
 			print ("Continue Recording");
 			State = 1;
-		} else if (START == 1 && State == -1) {
+		} else if (START == 1 && State == -1 && recording.Count > 0) {
 			print ("Playback");
 			deltaTime = Time.time;
 			State = 3;

@@ -134,7 +134,7 @@ public class LevelControl : MonoBehaviour
             else if (state == 1)
             {
                 delta += Time.deltaTime;
-                if (delta <= songLength || (levelControl.custom && delta >= 40.0f))
+                if (delta <= songLength && !(levelControl.custom && delta >= 40.0f))
                 {
                     checkSpawn();
                 }

@@ -24,9 +24,9 @@ public class UIAnimatedTexture : MonoBehaviour
     {
         if (randomFrame)
         {
-            frame_x = Random.Range(0, x);
-            frame_y = Random.Range(0, y);
-            frame = Mathf.RoundToInt(frame_x) + 1 * Mathf.RoundToInt(frame_y) + 1;
+            frame_x = Random.Range(0, Mathf.RoundToInt(x));
+            frame_y = Random.Range(0, Mathf.RoundToInt(y));
+            frame = Mathf.RoundToInt(frame_x) + Mathf.RoundToInt(x) * Mathf.RoundToInt(frame_y) + 1;
         }
         else
         {

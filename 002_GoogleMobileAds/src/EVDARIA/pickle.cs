@@ -52,7 +52,7 @@ namespace EVDARIA
         }
         public static Hashtable load(string path)
         {
-            FileStream fs = File.OpenRead(path);
+            using FileStream fs = File.OpenRead(path);
             StreamReader sr = new StreamReader(fs);
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Binder = new AllowedTypesBinder();
@@ -68,7 +68,7 @@ namespace EVDARIA
             BinaryFormatter formatter = new BinaryFormatter();
             formatter.Serialize(ms, ht);
 
-            string final = Convert.ToBase64String(ms.GetBuffer());
+            string final = Convert.ToBase64String(ms.ToArray());
 
             return final;
         }
