@@ -34,8 +34,8 @@ public partial class TileSheetAnimator : MonoBehaviour {
 		}
 	}
 	public virtual void Tick() {
-		float w = (float)(1.0F / x);
-		float h = (float)(1.0F / y);
+		float w = 1.0F / x;
+		float h = 1.0F / y;
 		if (frame_x == x - 1) {
 			frame_x = -1;
 			frame_y++;
@@ -54,7 +54,7 @@ public partial class TileSheetAnimator : MonoBehaviour {
 		float newY = 1.0F - (frame_y * h);
 		// An offset of 1 equals 0 on a wrapping texture, so the first row is written as 0.
 		if (newY == 1.0f) newY = 0;
-		GetComponent<Renderer>().material.mainTextureOffset = new Vector2((float)(frame_x * w), (float)(newY));
+		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(frame_x * w, newY);
 		frame++;
 	}
 }

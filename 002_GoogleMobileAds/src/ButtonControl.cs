@@ -85,7 +85,7 @@ public class ButtonControl : MonoBehaviour, IPointerExitHandler, IPointerEnterHa
 	}
 	void spawnPrefab () {
 		if (prefab) {
-			Transform prefabSpawn = (Transform)Instantiate (prefab);
+			Transform prefabSpawn = Instantiate (prefab);
 			prefabSpawn.SetParent (transform);
 			prefabSpawn.localScale = Vector3.one;
 			prefabSpawn.localPosition = Vector3.zero;

@@ -81,31 +81,22 @@ public class CameraAnimation : MonoBehaviour {
         // 0 snaps both ends to the first key.
         if(Time.time - deltaTime >= overallOffset || frame == 0) {
             if(frame == 0) {
-                Quaternion newRot1 = c3dp.rot1 [frame];
-                Quaternion newRot2 = c3dp.rot2 [frame];
-                Vector3 newPos = c3dp.pos [frame];
-                targetRot1 = newRot1;
-                targetRot2 = newRot2;
-                targetPosition = newPos;
+                targetRot1 = c3dp.rot1 [frame];
+                targetRot2 = c3dp.rot2 [frame];
+                targetPosition = c3dp.pos [frame];
                 overallOffset = c3dp.time [frame] / playback_speed;
                 previousTargetRot1 = targetRot1;
                 previousTargetRot2 = targetRot2;
                 previousTargetPosition = targetPosition;
                 previousTime = 0f;
             } else if(frame < recording.Count) {
-                Quaternion newRot1 = c3dp.rot1 [frame];
-                Quaternion newRot2 = c3dp.rot2 [frame];
-                Vector3 newPos = c3dp.pos [frame];
-                targetRot1 = newRot1;
-                targetRot2 = newRot2;
-                targetPosition = newPos;
+                targetRot1 = c3dp.rot1 [frame];
+                targetRot2 = c3dp.rot2 [frame];
+                targetPosition = c3dp.pos [frame];
                 overallOffset = c3dp.time [frame] / playback_speed;
-                newRot1 = c3dp.rot1 [frame - 1];
-                newRot2 = c3dp.rot2 [frame - 1];
-                newPos = c3dp.pos [frame - 1];
-                previousTargetRot1 = newRot1;
-                previousTargetRot2 = newRot2;
-                previousTargetPosition = newPos;
+                previousTargetRot1 = c3dp.rot1 [frame - 1];
+                previousTargetRot2 = c3dp.rot2 [frame - 1];
+                previousTargetPosition = c3dp.pos [frame - 1];
                 previousTime = c3dp.time [frame - 1] / playback_speed;
             } else {
                 print ("Done Playback");

@@ -131,15 +131,12 @@ public class CameraRecorder : MonoBehaviour {
 	}
 	float get_di (float num1, float num2) {
 		// Stick deflection length. Example: (0.3, 0.4) gives 0.5.
-		float num3 = Mathf.Pow (Mathf.Pow (Mathf.Abs (num1), 2f) + Mathf.Pow (Mathf.Abs (num2), 2f), 0.5f);
-		return num3;
+		return Mathf.Pow (Mathf.Pow (Mathf.Abs (num1), 2f) + Mathf.Pow (Mathf.Abs (num2), 2f), 0.5f);
 	}
 	float lerp (float num1, float num2) {
-		float lol = num1;
 		// Moves one thirtieth of the way toward the target each call, smoothing stick input.
 		// Example: 0 toward 1 gives about 0.033.
-		lol = num1 + (num2 - num1) / factor;
-		return lol;
+		return num1 + (num2 - num1) / factor;
 	}
 	void Movement () {
 		L_Left_Right = Input.GetAxis ("Left Joystick X");
@@ -160,21 +157,16 @@ public class CameraRecorder : MonoBehaviour {
 			R_Left_Right = 0;
 			R_Up_Down = 0;
 		}
-		float zeroV = lerp (zero, L_Left_Right);
 		zero = lerp (zero, L_Left_Right);
-		float oneV = lerp (one, L_Up_Down);
 		one = lerp (one, L_Up_Down);
-		float twoV = lerp (two, Up_Down);
 		two = lerp (two, Up_Down);
-		float fourV = lerp (four, R_Left_Right);
 		four = lerp (four, R_Left_Right);
-		float threeV = lerp (three, R_Up_Down);
 		three = lerp (three, R_Up_Down);
-		L_Left_Right = zeroV;
-		L_Up_Down = oneV;
-		Up_Down = twoV;
-		R_Left_Right = fourV;
-		R_Up_Down = threeV;
+		L_Left_Right = zero;
+		L_Up_Down = one;
+		Up_Down = two;
+		R_Left_Right = four;
+		R_Up_Down = three;
 		float updown = 0f;
 		float forward = 0f;
 		float leftright = 0f;		

@@ -43,7 +43,7 @@ public class ChoreographyListSelect : MonoBehaviour
 		songList.localPosition = Vector3.zero;
 		createAddButton (width);
 		foreach (string key in customSongDatas.Keys) {
-			Transform customSongInstance = (Transform)Instantiate (customSong);
+			Transform customSongInstance = Instantiate (customSong);
 			customSongInstance.SetParent (songList);
 			// Rows are centred in their slots going downward. Row 1 with tabHeight 100 sits at y =
 			// -150.
@@ -81,7 +81,7 @@ public class ChoreographyListSelect : MonoBehaviour
 
 	public void createAddButton (float parentWidth)
 	{
-		Transform createSongInstance = (Transform)Instantiate (createSong);
+		Transform createSongInstance = Instantiate (createSong);
 		createSongInstance.SetParent (songList);
 		createSongInstance.localPosition = new Vector3 (0, (0) * (tabHeight) - (tabHeight / 2), 0);
 		createSongInstance.localScale = Vector3.one;

@@ -37,7 +37,7 @@ public class ChoreographySongSelect : MonoBehaviour
 		songList.GetComponent<RectTransform> ().sizeDelta = new Vector2 (songList.GetComponent<RectTransform> ().sizeDelta.x, height);
 		songList.localPosition = Vector3.zero;
 		foreach (Level level in __Init__.init.levels) {
-			Transform songInstance = (Transform)Instantiate (songPrefab);
+			Transform songInstance = Instantiate (songPrefab);
 			songInstance.SetParent (songList);
 			// Row 0 is centred at y = -tabHeight/2.
 			songInstance.localPosition = new Vector3 (0, -(progress) * (tabHeight) - (tabHeight / 2), 0);

@@ -240,7 +240,7 @@ public class LevelControl : MonoBehaviour
     /// </summary>
     public void spawnNotification(string text)
     {
-        Transform temp = ((Transform)Instantiate(notificationPrefab));
+        Transform temp = Instantiate(notificationPrefab);
         temp.GetComponent<Text>().text = text;
         temp.SetParent(transform);
         temp.localPosition = new Vector3(0f, 0f, 0f);
@@ -429,8 +429,7 @@ public class LevelControl : MonoBehaviour
 
     void setNoteStatistics(Transform note, Transform parent, float length, Transform tab)
     {
-        Transform temp = null;
-        temp = ((Transform)Instantiate(note));
+        Transform temp = Instantiate(note);
         temp.SetParent(parent);
         temp.localScale = Vector3.one;
         temp.localPosition = Vector3.zero;

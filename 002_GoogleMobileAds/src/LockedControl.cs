@@ -69,7 +69,7 @@ public class LockedControl : MonoBehaviour
             Destroy(previewObject.GetChild(0).gameObject);
         }
         // The copied prefab needs a RawImage on child 0 and the lock on child 1.
-        Transform obj = (Transform)Instantiate(temp);
+        Transform obj = Instantiate(temp);
         //lock prefab has extra components we need to avoid
         Destroy(obj.GetComponent<ButtonControl>());
         Destroy(obj.GetComponent<Animation>());

@@ -46,7 +46,7 @@ public class NoteControl : MonoBehaviour
                 LightControl.lightControl.shoot(length, tab.GetComponent<UnityEngine.UI.RawImage>().color);
 
                 //explosions
-                Transform temp = ((Transform)Instantiate(GameControl.gameControl.explosionPrefab));
+                Transform temp = Instantiate(GameControl.gameControl.explosionPrefab);
                 // Parented to the tab so the explosion stays on it. It is removed after 0.5 s.
                 Destroy(temp.gameObject, 0.5f);
                 temp.SetParent(tab);

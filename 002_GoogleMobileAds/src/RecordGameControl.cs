@@ -172,9 +172,8 @@ public class RecordGameControl : MonoBehaviour {
     }
 
     private void setNoteStatistics (Transform note, Transform parent) {
-        Transform newNote = null;
         //Asssign values to note
-        newNote = Transform.Instantiate(note) as Transform;
+        Transform newNote = Instantiate(note);
         newNote.SetParent(parent);
         newNote.localScale = Vector3.one;
         newNote.localPosition = Vector3.zero;

@@ -60,7 +60,7 @@ public class SongSelectControl : MonoBehaviour
 
         foreach (Level s in __Init__.init.levels)
         {
-            songPrefabSpawn = (Transform)Instantiate(songPrefab);
+            songPrefabSpawn = Instantiate(songPrefab);
 
             songPrefabSpawn.SetParent(songList);
             // Each row is centred in its slot. Row 0 sits at -tabHeight/2 and row 2 at -2.5 *
@@ -107,7 +107,7 @@ public class SongSelectControl : MonoBehaviour
         }
 
         // This row takes index == levels.Length, which is the slot kept free by the +1 in height.
-        songPrefabSpawn = (Transform)Instantiate(songsComingSoonPrefab);
+        songPrefabSpawn = Instantiate(songsComingSoonPrefab);
 
         songPrefabSpawn.SetParent(songList);
         songPrefabSpawn.localPosition = new Vector3(0, -index * tabHeight - tabHeight / 2, 0);

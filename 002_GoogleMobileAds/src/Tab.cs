@@ -29,7 +29,7 @@ public class Tab : MonoBehaviour
     void buttonDown()
     {
         transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
-        Transform obj = (Transform)Instantiate(GameControl.gameControl.wavePrefab);
+        Transform obj = Instantiate(GameControl.gameControl.wavePrefab);
         // The wave copy removes itself after 0.5 s and takes the pad's colour.
         Destroy(obj.gameObject, 0.5f);
         obj.SetParent(transform);

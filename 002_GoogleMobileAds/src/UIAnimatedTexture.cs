@@ -87,7 +87,7 @@ public class UIAnimatedTexture : MonoBehaviour
             {
                 uvY = 0;
             }
-            GetComponent<RawImage>().uvRect = new Rect(((frame_x)) * sizex, (uvY), 1 / x, 1 / y);
+            GetComponent<RawImage>().uvRect = new Rect(frame_x * sizex, uvY, sizex, sizey);
             frame += 1;
         }
     }
