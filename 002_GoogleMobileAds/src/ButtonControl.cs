@@ -67,7 +67,7 @@ public class ButtonControl : MonoBehaviour, IPointerExitHandler, IPointerEnterHa
 	/// Runs once, from the first LateUpdate that has a parent; opened stops a second wrapper or
 	/// Animation being added.
 	/// </summary>
-	void initiatize () {
+	void initialize () {
 		if (!opened && createParent) {
 			createParentTrans ();
 		} else if (!opened) {
@@ -99,27 +99,27 @@ public class ButtonControl : MonoBehaviour, IPointerExitHandler, IPointerEnterHa
 		Transform newParent = new GameObject ().transform;
 		newParent.name = transform.name;
 		newParent.SetParent (parent);
-		Vector3 LocalScale = transform.localScale;
+		Vector3 localScale = transform.localScale;
 		transform.SetParent (newParent);		
 		transform.localPosition = Vector3.zero;
-		transform.localScale = LocalScale;
+		transform.localScale = localScale;
 		animationComp = newParent.gameObject.AddComponent<Animation> ();
 		animationComp.AddClip (idleAnim, idleAnim.name);
 		animationComp.AddClip (hoverOverAnim, hoverOverAnim.name);
 		animationComp.AddClip (clickAnim, clickAnim.name);
 		animationComp.clip = idleAnim;
 		animationComp.Stop ();
-		RectTransform llRect = newParent.gameObject.AddComponent <RectTransform> ();
-		RectTransform ccRect = transform.GetComponent <RectTransform> ();
-		llRect.sizeDelta = ccRect.sizeDelta;
-		Vector2 currentPos = ccRect.anchoredPosition;
-		llRect.anchoredPosition = ccRect.anchoredPosition;
+		RectTransform parentRect = newParent.gameObject.AddComponent <RectTransform> ();
+		RectTransform buttonRect = transform.GetComponent <RectTransform> ();
+		parentRect.sizeDelta = buttonRect.sizeDelta;
+		Vector2 currentPos = buttonRect.anchoredPosition;
+		parentRect.anchoredPosition = buttonRect.anchoredPosition;
 		// The wrapper takes the button's old place and the button sits at its origin, so on screen
 		// nothing moves.
-		llRect.localPosition = buttonPos;
-		ccRect.anchoredPosition = currentPos;
-		ccRect.localPosition = Vector3.zero;
-		llRect.pivot = ccRect.pivot;
+		parentRect.localPosition = buttonPos;
+		buttonRect.anchoredPosition = currentPos;
+		buttonRect.localPosition = Vector3.zero;
+		parentRect.pivot = buttonRect.pivot;
 		state = 0;
 		return newParent;
 	}
@@ -128,7 +128,7 @@ public class ButtonControl : MonoBehaviour, IPointerExitHandler, IPointerEnterHa
 		// to it.
 		if (state == -1) {
 			if (transform.parent) {
-				initiatize ();
+				initialize ();
 			} 
 		}
 		else if (state == 1) {

@@ -40,11 +40,11 @@ public class CameraRecorder : MonoBehaviour {
 	float Up_Down;
 	float R_Left_Right;
 	float R_Up_Down;
-	float zero;
-	float one;
-	float two;
-	float three;
-	float four;
+	float smooth_L_Left_Right;
+	float smooth_L_Up_Down;
+	float smooth_Up_Down;
+	float smooth_R_Up_Down;
+	float smooth_R_Left_Right;
 	int frame;
 	void Start () {
 		controller.Add ("A", 0);
@@ -110,8 +110,8 @@ public class CameraRecorder : MonoBehaviour {
 			Movement ();
 		register_buttons ();
 	}
-	int getbutton (string String) {
-		return (int)controller [String];
+	int getbutton (string button) {
+		return (int)controller [button];
 	}
 	void Record () {
 		delay += Time.deltaTime;
@@ -129,7 +129,7 @@ public class CameraRecorder : MonoBehaviour {
 			recording.Add (newFrame);
 		}
 	}
-	float get_di (float num1, float num2) {
+	float get_deflection (float num1, float num2) {
 		// Stick deflection length. Example: (0.3, 0.4) gives 0.5.
 		return Mathf.Pow (Mathf.Pow (Mathf.Abs (num1), 2f) + Mathf.Pow (Mathf.Abs (num2), 2f), 0.5f);
 	}
@@ -144,8 +144,8 @@ public class CameraRecorder : MonoBehaviour {
 		R_Left_Right = Input.GetAxis ("Right Joystick X");
 		R_Up_Down = Input.GetAxis ("Right Joystick Y");
 		Up_Down = Input.GetAxis ("Triggers");
-		float L_Dir = get_di (L_Left_Right, L_Up_Down);
-		float R_Dir = get_di (R_Left_Right, R_Up_Down);
+		float L_Dir = get_deflection (L_Left_Right, L_Up_Down);
+		float R_Dir = get_deflection (R_Left_Right, R_Up_Down);
 		// Stick or trigger input at or below the deadzone counts as zero, which removes drift.
 		if (Mathf.Abs (Up_Down) <= deadzone)
 			Up_Down = 0;
@@ -157,16 +157,16 @@ public class CameraRecorder : MonoBehaviour {
 			R_Left_Right = 0;
 			R_Up_Down = 0;
 		}
-		zero = lerp (zero, L_Left_Right);
-		one = lerp (one, L_Up_Down);
-		two = lerp (two, Up_Down);
-		four = lerp (four, R_Left_Right);
-		three = lerp (three, R_Up_Down);
-		L_Left_Right = zero;
-		L_Up_Down = one;
-		Up_Down = two;
-		R_Left_Right = four;
-		R_Up_Down = three;
+		smooth_L_Left_Right = lerp (smooth_L_Left_Right, L_Left_Right);
+		smooth_L_Up_Down = lerp (smooth_L_Up_Down, L_Up_Down);
+		smooth_Up_Down = lerp (smooth_Up_Down, Up_Down);
+		smooth_R_Left_Right = lerp (smooth_R_Left_Right, R_Left_Right);
+		smooth_R_Up_Down = lerp (smooth_R_Up_Down, R_Up_Down);
+		L_Left_Right = smooth_L_Left_Right;
+		L_Up_Down = smooth_L_Up_Down;
+		Up_Down = smooth_Up_Down;
+		R_Left_Right = smooth_R_Left_Right;
+		R_Up_Down = smooth_R_Up_Down;
 		float updown = 0f;
 		float forward = 0f;
 		float leftright = 0f;		
@@ -177,19 +177,19 @@ public class CameraRecorder : MonoBehaviour {
 		transform.parent.Rotate (new Vector3 (((R_Up_Down) / 50) * rotation_speed * 10000f * Time.deltaTime * speed, 0f, 0f));
 		transform.parent.parent.Rotate (new Vector3 (0f, ((R_Left_Right) / 50) * rotation_speed * 10000f * Time.deltaTime * speed, 0f));
 	}
-	void register (string String, bool number) {
-		int change = (int)controller [String];
-		if (number) {
+	void register (string button, bool pressed) {
+		int change = (int)controller [button];
+		if (pressed) {
 			if (change == 1 || change == 2)
-				controller [String] = 2;
+				controller [button] = 2;
 			else
-				controller [String] = 1;
+				controller [button] = 1;
 		} else {
 			// When released, a pressed or held button becomes 3 for one frame, then 0.
 			if (change == 2 || change == 1)
-				controller [String] = 3;
+				controller [button] = 3;
 			else
-				controller [String] = 0;
+				controller [button] = 0;
 		}
 	}
 	void register_buttons () {

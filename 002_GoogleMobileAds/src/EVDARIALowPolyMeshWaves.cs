@@ -43,12 +43,12 @@ public class EVDARIALowPolyMeshWaves : MonoBehaviour
             {
                 ArrayList previousInfo = (ArrayList)vertex_database[stringToInsert];
 
-                Vector3 movingDirection = (Vector3)previousInfo[0];
+                Vector3 restPosition = (Vector3)previousInfo[0];
                 verticesToChange = (ArrayList)previousInfo[1];
                 float equationValue = (float)previousInfo[2];
 
                 verticesToChange.Add(index);
-                finalInformationToSave.Add(movingDirection);
+                finalInformationToSave.Add(restPosition);
                 finalInformationToSave.Add(verticesToChange);
                 finalInformationToSave.Add(equationValue);
 
@@ -78,7 +78,7 @@ public class EVDARIALowPolyMeshWaves : MonoBehaviour
             string keyString = (string)key_list[move_index];
             ArrayList savedInfo = (ArrayList)vertex_database[keyString];
 
-            Vector3 movingDirection = (Vector3)savedInfo[0];
+            Vector3 restPosition = (Vector3)savedInfo[0];
             ArrayList verticesToChange = (ArrayList)savedInfo[1];
             float equationValue = (float)savedInfo[2];
             float distanceToMove = 0;
@@ -105,7 +105,7 @@ public class EVDARIALowPolyMeshWaves : MonoBehaviour
             {
                 // A negative distance makes MoveTowards move away from the target, which gives the
                 // trough. Distance is capped at waveDirection's length.
-                vertices[(int)verticesToChange[index]] = Vector3.MoveTowards(movingDirection, movingDirection + waveDirection, distanceToMove);
+                vertices[(int)verticesToChange[index]] = Vector3.MoveTowards(restPosition, restPosition + waveDirection, distanceToMove);
             }
 
             // The phase wraps only after use, so the frame that reaches 6 still uses the second
@@ -116,7 +116,7 @@ public class EVDARIALowPolyMeshWaves : MonoBehaviour
             }
 
             ArrayList redone = new ArrayList();
-            redone.Add(movingDirection);
+            redone.Add(restPosition);
             redone.Add(verticesToChange);
             redone.Add(equationValue);
 

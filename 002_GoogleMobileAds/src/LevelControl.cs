@@ -247,9 +247,9 @@ public class LevelControl : MonoBehaviour
         Destroy(temp.gameObject, 2f);
     }
 
-    void playSong(AudioClip num)
+    void playSong(AudioClip song)
     {
-        PlayMusic.playMusic.ChangeAudioClip(num);
+        PlayMusic.playMusic.ChangeAudioClip(song);
     }
 
     void loadData()

@@ -52,7 +52,7 @@ public class LockedControl : MonoBehaviour
         render(false);
     }
 
-    public void setItem(int amount, Transform temp, string itemNameTemp, ChangeSkin changeSkinTemp)
+    public void setItem(int amount, Transform prefab, string itemNameTemp, ChangeSkin changeSkinTemp)
     {
         //used prior to calling render
         changeSkin = changeSkinTemp;
@@ -69,7 +69,7 @@ public class LockedControl : MonoBehaviour
             Destroy(previewObject.GetChild(0).gameObject);
         }
         // The copied prefab needs a RawImage on child 0 and the lock on child 1.
-        Transform obj = Instantiate(temp);
+        Transform obj = Instantiate(prefab);
         //lock prefab has extra components we need to avoid
         Destroy(obj.GetComponent<ButtonControl>());
         Destroy(obj.GetComponent<Animation>());

@@ -78,10 +78,10 @@ public class SelectDanceMoves : MonoBehaviour {
         }
     }
 
-    private Transform checkClosestObjectInList(Transform[] parent, float radius){
+    private Transform checkClosestObjectInList(Transform[] list, float radius){
         float closestDist = Mathf.Infinity;
         Transform closestToMouse = null;
-        foreach (Transform go in parent){
+        foreach (Transform go in list){
             float distanceToMouse = Vector3.Distance(Input.mousePosition, go.position);
             if(distanceToMouse < closestDist)
             {

@@ -113,8 +113,8 @@ public class SongSelectControl : MonoBehaviour
         songPrefabSpawn.localPosition = new Vector3(0, -index * tabHeight - tabHeight / 2, 0);
         songPrefabSpawn.localScale = Vector3.one;
 
-        RectTransform songPrefabSpawnRectn = songPrefabSpawn.GetComponent<RectTransform>();
-        songPrefabSpawnRectn.sizeDelta = new Vector2(width, tabHeight);
+        RectTransform comingSoonRect = songPrefabSpawn.GetComponent<RectTransform>();
+        comingSoonRect.sizeDelta = new Vector2(width, tabHeight);
     }
 
     public void render(bool ans)
